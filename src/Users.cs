@@ -73,8 +73,8 @@ namespace ALLATRO.DB
 				 
 				if(day!=0)
 				{
-					HttpContext.Current.Request.Cookies["username"].Expires = DateTime.Now.AddDays(day);
-					HttpContext.Current.Request.Cookies["usercode"].Expires = DateTime.Now.AddDays(day);
+					HttpContext.Current.Response.Cookies["username"].Expires = DateTime.Now.AddDays(day);
+					HttpContext.Current.Response.Cookies["usercode"].Expires = DateTime.Now.AddDays(day);
 				}
 			}
 			else
@@ -120,7 +120,7 @@ namespace ALLATRO.DB
 			Homepage=StringUtil.InputText(Homepage,100);
 			Qq=StringUtil.InputText(Qq,10);
 
-			if(Vld_UserName(Username))
+			if(!Vld_UserName(Username))
 			{
 				Jscript.Alert("用户名以存在请更换！");
 				Jscript.GoHistory(-1);

@@ -145,7 +145,7 @@ namespace ALLATRO.DB
             string tbte = "";
             // Five rows hold 35 cells. When the month's days plus the leading offset exceed that,
             // a sixth row is used and the grid has 42 cells.
-            if (DateTime.DaysInMonth(int.Parse(DateTime.Now.Year.ToString()), int.Parse(DateTime.Now.Month.ToString())) + tb - 1 > 35)
+            if (DateTime.DaysInMonth(int.Parse(C_Year), int.Parse(C_Month)) + tb > 35)
             {
                 //查询终止日期
                 tbte = Convert.ToDateTime(tbstr).AddDays(42).ToShortDateString();
