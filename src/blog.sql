@@ -149,14 +149,16 @@ CREATE VIEW V_blog_Content AS
     SELECT C.*, A.cate_Name, A.cate_icon, A.cate_Intro, A.cate_Secret
     FROM blog_Content C LEFT JOIN blog_Category A ON C.log_CateID = A.cate_ID;
 
+-- comm_DisSM and comm_DisUBB are text: blog_Comment.blog_Comment_list puts a trackback's
+-- tb_URL and tb_Site in them.
 CREATE TABLE blog_Comment (
     comm_ID INTEGER PRIMARY KEY AUTOINCREMENT,
     blog_ID INTEGER,
     comm_Content TEXT,
     comm_Author TEXT,
     comm_PostTime DATETIME DEFAULT (datetime('now','localtime')),
-    comm_DisSM INTEGER DEFAULT 0,
-    comm_DisUBB INTEGER DEFAULT 0,
+    comm_DisSM TEXT DEFAULT '0',
+    comm_DisUBB TEXT DEFAULT '0',
     comm_DisIMG INTEGER DEFAULT 0,
     comm_AutoURL INTEGER DEFAULT 0,
     comm_PostIP TEXT,
@@ -167,7 +169,8 @@ CREATE VIEW V_blog_Comment AS
     SELECT C.*, T.log_Title AS blog_Title
     FROM blog_Comment C LEFT JOIN blog_Content T ON C.blog_ID = T.log_ID;
 
--- Beside the trackbacks, the link_ columns that blog_Trackback.Trackback_INSERT writes.
+-- Beside the trackbacks, the link_ columns that blog_Trackback.Trackback_INSERT writes and
+-- Trackback_Select reads; link_ID is the tb_ID that Trackback_DELETE takes.
 CREATE TABLE blog_Trackback (
     tb_ID INTEGER PRIMARY KEY AUTOINCREMENT,
     blog_ID INTEGER,
@@ -176,6 +179,7 @@ CREATE TABLE blog_Trackback (
     tb_Site TEXT,
     tb_URL TEXT,
     tb_PostTime DATETIME DEFAULT (datetime('now','localtime')),
+    link_ID INTEGER GENERATED ALWAYS AS (tb_ID),
     link_Name TEXT,
     link_URL TEXT,
     link_Image TEXT,

@@ -1,4 +1,6 @@
+using System;
 using System.Data;
+using System.IO;
 using ALLATRO.DB;
 using Xunit;
 
@@ -28,6 +30,32 @@ namespace ALLATRO.Tests
                 Assert.Equal("one1two2", names);
                 Assert.Equal("two", db.RunSqlReturn("SELECT spam_name FROM blog_spam WHERE spam_id=2"));
                 Assert.Equal("", db.RunSqlReturn("SELECT spam_name FROM blog_spam WHERE spam_id=?", 9));
+            });
+        }
+
+        [Fact]
+        public void DatabaseFile()
+        {
+            Site.Run(() =>
+            {
+                SQL_DB db = new SQL_DB();
+                string created = Site.DataFile("new.db");
+                db.Create(created);
+                Assert.True(File.Exists(created));
+                Assert.Throws<Exception>(() => db.Create(created));
+
+                string copy = Site.DataFile("copy.db");
+                db.RunSql("INSERT INTO blog_spam (spam_name) VALUES ('kept')");
+                db.backup_db("", copy);
+                db.RunSql("INSERT INTO blog_spam (spam_name) VALUES ('undone')");
+                db.restore_db(copy, "");
+                Assert.Equal("1", db.RunSqlReturn("SELECT count(*) FROM blog_spam"));
+                Assert.Throws<Exception>(() => db.restore_db(Site.DataFile("none.db"), ""));
+
+                db.Compact("");
+                Assert.Equal("kept", db.RunSqlReturn("SELECT spam_name FROM blog_spam"));
+                File.Delete(created);
+                File.Delete(copy);
             });
         }
     }

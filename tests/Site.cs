@@ -86,3 +86,27 @@ namespace ALLATRO.Tests
         }
     }
 }
+
+namespace ALLATRO.Tests
+{
+    using ALLATRO.DB;
+
+    /// <summary>Rows that several tests start from, written through the back end.</summary>
+    public static class Given
+    {
+        public static void Category(string name, string order, string outLink, string url, string local, string secret)
+        {
+            new blog_Category().Category_INSERT(name, order, name + " intro", outLink, url, name + ".gif", local, secret);
+        }
+
+        public static void Post(string cateId, string title, string time, string draft, string show, string tags)
+        {
+            new blog_Content().logcomm(cateId, title, "intro", "alice", "", "", "", title + " text", time, "0", "0", "0", "0", show, "", "", "", draft, tags);
+        }
+
+        public static void Comment(string postId, string text)
+        {
+            new blog_Comment().postcomm(postId, text, "bob", "0", "0", "0", "0", "127.0.0.1", "0");
+        }
+    }
+}
