@@ -208,7 +208,7 @@ namespace ALLATRO.DB
             sqlstr += "blog_postFile=" + blog_postFile + ",blog_SplitType='" + blog_SplitType + "',";
             sqlstr += "blog_introChar='" + blog_introChar + "',blog_introLine='" + blog_introLine + "',blog_validate=" + blog_validate + ",blog_Title='" + blog_Title + "',blog_ImgLink=" + blog_ImgLink + ",";
             sqlstr += "blog_commLength='" + blog_commLength + "',blog_DisMod='" + blog_DisMod + "',blog_Disregister=" + blog_Disregister + ",blog_master='" + blog_master + "',blog_email='" + blog_email + "',blog_CountNum='" + blog_CountNum + "',";
-            sqlstr += "blog_wapNum='" + blog_wapNum + "',blog_wapImg=" + blog_wapImg + ",blog_wapHTML=" + blog_wapHTML + ",blog_wapLogin=" + blog_wapLogin + ",blog_wapComment=" + blog_wapComment + ",blog_wap=" + blog_wap + ",blog_wapURL=" + blog_wapURL + "";
+            sqlstr += "blog_wapNum='" + blog_wapNum + "',blog_wapImg=" + blog_wapImg + ",blog_wapHTML=" + blog_wapHTML + ",blog_wapLogin=" + blog_wapLogin + ",blog_wapComment=" + blog_wapComment + ",blog_wap=" + blog_wap + ",blog_wapURL='" + blog_wapURL + "'";
             RunSql(sqlstr);
         }
         /// <summary>

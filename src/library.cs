@@ -100,8 +100,8 @@ namespace ALLATRO.DB
         #region 生成侧栏日历
         /// <summary>
         /// Renders a month grid that starts on the Sunday on or before the 1st. Missing year, month
-        /// or day default to today. Dates are built as "y-m-d" strings and parsed with the current
-        /// culture.
+        /// or day default to today, a missing day no later than the month's last day. Dates are
+        /// built as "y-m-d" strings and parsed with the current culture.
         /// </summary>
         public string Calendar(string C_Year, string C_Month, string C_Day)
         {
@@ -120,7 +120,7 @@ namespace ALLATRO.DB
 
             if (C_Day == null)
             {
-                C_Day = DateTime.Now.Day.ToString();
+                C_Day = Math.Min(DateTime.Now.Day, DateTime.DaysInMonth(int.Parse(C_Year), int.Parse(C_Month))).ToString();
             }
 
 

@@ -62,6 +62,10 @@ namespace ALLATRO.Tests
                 Assert.Contains("C_Day=15\" title=\"当天共写了1篇日志&#13 - [隐藏日志]\"", calendar);
                 Assert.DoesNotContain("C_Day=20", calendar);
                 Assert.Contains("location.href='default.aspx?C_Year=2026&C_Month=12'", calendar);
+                calendar = new library().Calendar("2027", "2", null);
+                Assert.Contains("2027年2月", calendar);
+                Assert.Contains("location.href='default.aspx?C_Year=2027&C_Month=1'", calendar);
+                Assert.Contains("location.href='default.aspx?C_Year=2027&C_Month=3'", calendar);
             });
         }
 

@@ -13,12 +13,13 @@ namespace ALLATRO.Tests
             Site.Run(() =>
             {
                 blog_module settings = new blog_module();
-                settings.blog_Info_UP("Ann&#39;s blog", "http://blog.example/", "5", "8", "about", "", "", "30", "1", "0", "0", "0", "200", "5", "0", "Ann", "0", "300", "1", "0", "ann", "ann@example.com", "", "10", "0", "0", "0", "1", "0", "''");
+                settings.blog_Info_UP("Ann&#39;s blog", "http://blog.example/", "5", "8", "about", "", "", "30", "1", "0", "0", "0", "200", "5", "0", "Ann", "0", "300", "1", "0", "ann", "ann@example.com", "", "10", "0", "0", "0", "1", "0", "wap.blog.example");
                 settings.blog_Info_Skin("blue");
                 DataView info = settings.blog_Info();
                 Assert.Equal("http://blog.example/", info[0]["blog_URL"]);
                 Assert.Equal(5L, info[0]["blog_PerPage"]);
                 Assert.Equal("blue", info[0]["blog_DefaultSkin"]);
+                Assert.Equal("wap.blog.example", info[0]["blog_wapURL"]);
                 settings.UPApplication();
                 HttpApplicationState application = HttpContext.Current.Application;
                 Assert.Equal("Ann's blog", application["SiteName"]);
