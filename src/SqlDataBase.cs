@@ -68,10 +68,16 @@ namespace ALLATRO.DB
         public DataSet GetDs(string strSql)
         {
             Open();
-            sda = new OleDbDataAdapter(strSql, cn);
-            ds = new DataSet();
-            sda.Fill(ds);
-            Close();
+            try
+            {
+                sda = new OleDbDataAdapter(strSql, cn);
+                ds = new DataSet();
+                sda.Fill(ds);
+            }
+            finally
+            {
+                Close();
+            }
             return ds;
         }
         /// <summary>
@@ -83,9 +89,15 @@ namespace ALLATRO.DB
         public void GetDs(DataSet ds, string strSql, string strTableName)
         {
             Open();
-            sda = new OleDbDataAdapter(strSql, cn);
-            sda.Fill(ds, strTableName);
-            Close();
+            try
+            {
+                sda = new OleDbDataAdapter(strSql, cn);
+                sda.Fill(ds, strTableName);
+            }
+            finally
+            {
+                Close();
+            }
         }
         /// <summary>
         /// 执行SQL语句，返回DataView
@@ -107,11 +119,17 @@ namespace ALLATRO.DB
         public DataView GetDv(string strSql, params object[] values)
         {
             Open();
-            cmd = CreateCommand(strSql, values);
-            sda = new OleDbDataAdapter(cmd);
-            ds = new DataSet();
-            sda.Fill(ds);
-            Close();
+            try
+            {
+                cmd = CreateCommand(strSql, values);
+                sda = new OleDbDataAdapter(cmd);
+                ds = new DataSet();
+                sda.Fill(ds);
+            }
+            finally
+            {
+                Close();
+            }
             dv = ds.Tables[0].DefaultView;
             return dv;
         }
@@ -133,8 +151,16 @@ namespace ALLATRO.DB
         public OleDbDataReader GetDataReader(string strSql)
         {
             Open();
-            cmd = new OleDbCommand(strSql, cn);
-            sdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                cmd = new OleDbCommand(strSql, cn);
+                sdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                Close();
+                throw;
+            }
             return sdr;
         }
 
@@ -146,9 +172,15 @@ namespace ALLATRO.DB
         public void RunSql(string strSql)
         {
             Open();
-            cmd = new OleDbCommand(strSql, cn);
-            cmd.ExecuteNonQuery();
-            Close();
+            try
+            {
+                cmd = new OleDbCommand(strSql, cn);
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                Close();
+            }
         }
 
         /// <summary>
@@ -159,9 +191,15 @@ namespace ALLATRO.DB
         public void RunSql(string strSql, params object[] values)
         {
             Open();
-            cmd = CreateCommand(strSql, values);
-            cmd.ExecuteNonQuery();
-            Close();
+            try
+            {
+                cmd = CreateCommand(strSql, values);
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                Close();
+            }
         }
 
         /// <summary>

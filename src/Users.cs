@@ -180,11 +180,11 @@ namespace ALLATRO.DB
 		/// <returns></returns>
 		public string Member_Count(string blogcommpage)
 		{
-			return RunSqlReturn("SELECT int(count(mem_ID)/"+blogcommpage+"+1) FROM blog_Member");
+			return RunSqlReturn("SELECT -int(-count(mem_ID)/"+blogcommpage+".0) FROM blog_Member");
 		}
 		public string Member_Count(string blogcommpage,string SQL)
 		{
-			return RunSqlReturn("SELECT int(count(mem_ID)/"+blogcommpage+"+1) FROM blog_Member where "+SQL+"");
+			return RunSqlReturn("SELECT -int(-count(mem_ID)/"+blogcommpage+".0) FROM blog_Member where "+SQL+"");
 		}
 
 		/// <summary>
@@ -198,6 +198,7 @@ namespace ALLATRO.DB
 		public System.Data.DataView Member_SELECT(String SearchCondition, String OrderList, String PageSize, String PageIndex)
 		{
 			String strWhere,strAnd,columList;
+			if(PageSize == "") PageSize = "10";
 			int startPos = (Convert.ToInt32(PageIndex) - 1) * Convert.ToInt32(PageSize);	
 			columList = "*";
 			if(SearchCondition != "")
@@ -215,7 +216,6 @@ namespace ALLATRO.DB
 				strWhere = strWhere + " ORDER BY " + OrderList + " ";
 				strAnd = strAnd + " ORDER BY " + OrderList + " ";
 			}
-			if(PageSize == "") PageSize = "10";
 			if(Convert.ToInt32(PageIndex) > 1)
 			{
 				return GetDv("SELECT TOP " + PageSize + " " + columList + " FROM blog_Member	 WHERE (mem_ID < (SELECT Min(mem_ID) FROM (SELECT TOP " + startPos + " mem_ID FROM blog_Member  " + strWhere + ") AS T)) " + strAnd + "");

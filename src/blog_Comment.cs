@@ -27,9 +27,9 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public DataView blog_Comment_list(string LogID)
         {
-            return GetDv("SELECT comm_ID,comm_Content,comm_Author,comm_PostTime,comm_DisSM,comm_DisUBB,comm_DisIMG,comm_AutoURL,comm_PostIP,comm_AutoKEY FROM blog_Comment WHERE blog_ID=" + LogID + "" +
-               " UNION ALL SELECT 0,tb_Intro,tb_Title,tb_PostTime,tb_URL,tb_Site,tb_ID,0,'127.0.0.1',0 FROM blog_Trackback WHERE blog_ID=" + LogID + "" +
-               " ORDER BY comm_PostTime");
+            return GetDv("SELECT comm_ID,comm_Content,comm_Author,comm_PostTime,comm_DisSM,comm_DisUBB,comm_DisIMG,comm_AutoURL,comm_PostIP,comm_AutoKEY FROM blog_Comment WHERE blog_ID=?" +
+               " UNION ALL SELECT 0,tb_Intro,tb_Title,tb_PostTime,tb_URL,tb_Site,tb_ID,0,'127.0.0.1',0 FROM blog_Trackback WHERE blog_ID=?" +
+               " ORDER BY comm_PostTime", LogID, LogID);
         }
         /// <summary>
         /// 查询指定评论
@@ -42,6 +42,7 @@ namespace ALLATRO.DB
         public DataView blog_Comment_list(string SearchCondition, string OrderList, string PageSize, string PageIndex)
         {
             string strwhere, strwhere1;
+            if (PageSize == "") PageSize = "10";
             int nPageBegin = (Convert.ToInt32(PageIndex) - 1) * Convert.ToInt32(PageSize);
             string strField;
             strField = "comm_ID,comm_Content,comm_Author,comm_PostTime,comm_DisSM,comm_DisUBB,comm_DisIMG,comm_AutoURL,comm_PostIP,comm_AutoKEY,blog_ID,blog_Title";
@@ -60,7 +61,6 @@ namespace ALLATRO.DB
                 strwhere = strwhere + " ORDER BY " + OrderList + " "; ;
                 strwhere1 = strwhere1 + " ORDER BY " + OrderList + " "; ;
             }
-            if (PageSize == "") PageSize = "10";
             if (Convert.ToInt32(PageIndex) > 1)
             {
                 return GetDv("SELECT TOP " + PageSize + " " + strField + " FROM V_blog_Comment " +
@@ -86,7 +86,7 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public string Comment_Count(string LogID, string blogcommpage)
         {
-            return RunSqlReturn("SELECT int(count(comm_id)/" + blogcommpage + ".0)  FROM blog_Comment WHERE blog_ID=" + LogID + "");
+            return RunSqlReturn("SELECT int(count(comm_id)/" + blogcommpage + ".0)  FROM blog_Comment WHERE blog_ID=?", LogID);
         }
         /// <summary>
         /// 发表评论
@@ -96,14 +96,15 @@ namespace ALLATRO.DB
         public void postcomm(string post_logID, string post_Message, string username, string post_DisSM, string post_DisUBB, string post_disImg, string post_DisURL, string getIP, string post_DisKEY)
         {
             username = ALLATRO.COMP.StringUtil.InputText(username, 10);
+            // InputText has already doubled the quotes in username, so it stays a literal.
             RunSql("INSERT INTO blog_Comment(blog_ID,comm_Content,comm_Author,comm_DisSM,comm_DisUBB,comm_DisIMG,comm_AutoURL,comm_PostIP,comm_AutoKEY) " +
-                "VALUES (" + post_logID + ",'" + post_Message + "','" + username + "'," + post_DisSM + "," + post_DisUBB + "," + post_disImg + "," +
-                post_DisURL + ",'" + getIP + "'," + post_DisKEY + ")");
-            RunSql("update blog_Content set log_CommNums=log_CommNums+1 where log_ID=" + post_logID + "");
-            RunSql("update blog_Content set log_CommTime=#" + System.DateTime.Now.ToString() + "# where log_ID=" + post_logID + "");
+                "VALUES (?,?,'" + username + "',?,?,?,?,?,?)", post_logID, post_Message, post_DisSM, post_DisUBB, post_disImg,
+                post_DisURL, getIP, post_DisKEY);
+            RunSql("update blog_Content set log_CommNums=log_CommNums+1 where log_ID=?", post_logID);
+            RunSql("update blog_Content set log_CommTime=#" + System.DateTime.Now.ToString() + "# where log_ID=?", post_logID);
             RunSql("update blog_Info set blog_CommNums=blog_CommNums+1");
             if (UsersInfo.GetUserName != null)
-                RunSql("update blog_Member set mem_PostComms=mem_PostComms+1 where mem_Name='" + UsersInfo.GetUserName + "'");
+                RunSql("update blog_Member set mem_PostComms=mem_PostComms+1 where mem_Name=?", UsersInfo.GetUserName);
         }
         /// <summary>
         /// 指定评论修改
@@ -112,7 +113,7 @@ namespace ALLATRO.DB
         /// <param name="commContent">评论内容</param>
         public void comm_UPDATE(string comm_ID, string commContent)
         {
-            RunSql("UPDATE blog_Comment SET comm_Content='" + commContent + "' where comm_ID=" + comm_ID + "");
+            RunSql("UPDATE blog_Comment SET comm_Content=? where comm_ID=?", commContent, comm_ID);
         }
         /// <summary>
         /// 指定评论删除
@@ -120,7 +121,7 @@ namespace ALLATRO.DB
         /// <param name="comm_ID"></param>
         public void comm_DELETE(string comm_ID)
         {
-            RunSql("DELETE FROM blog_Comment where comm_ID=" + comm_ID + "");
+            RunSql("DELETE FROM blog_Comment where comm_ID=?", comm_ID);
         }
     }
 }

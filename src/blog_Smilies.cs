@@ -22,7 +22,7 @@ namespace ALLATRO.DB
         /// <param name="sm_Text"></param>
         public void Smilies_INSERT(string sm_Image, string sm_Text)
         {
-            RunSql("INSERT INTO blog_Smilies (sm_Image, sm_Text) VALUES ('" + sm_Image + "','" + sm_Text + "')");
+            RunSql("INSERT INTO blog_Smilies (sm_Image, sm_Text) VALUES (?,?)", sm_Image, sm_Text);
         }
         /// <summary>
         /// 删除指定表情
@@ -30,7 +30,7 @@ namespace ALLATRO.DB
         /// <param name="sm_ID">表情ID</param>
         public void Smilies_DELETE(string sm_ID)
         {
-            RunSql("DELETE FROM blog_Smilies where sm_ID=" + sm_ID + "");
+            RunSql("DELETE FROM blog_Smilies where sm_ID=?", sm_ID);
         }
         /// <summary>
         /// 修改指定表情
@@ -40,7 +40,7 @@ namespace ALLATRO.DB
         /// <param name="sm_Text"></param>
         public void Smilies_UPDATE(string sm_ID, string sm_Image, string sm_Text)
         {
-            RunSql("UPDATE blog_Smilies SET sm_Image = '" + sm_Image + "', sm_Text = '" + sm_Text + "' where sm_ID=" + sm_ID + "");
+            RunSql("UPDATE blog_Smilies SET sm_Image = ?, sm_Text = ? where sm_ID=?", sm_Image, sm_Text, sm_ID);
         }
     }
 }

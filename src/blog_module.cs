@@ -247,14 +247,14 @@ namespace ALLATRO.DB
             RunSql("update blog_Member set mem_PostLogs=0");
             for (int i = 0; i < dr4.Count; i++)
             {
-                RunSql("update blog_Member set mem_PostLogs=" + dr4[i]["log_Count"].ToString() + " where mem_Name='" + dr4[i]["log_Author"].ToString() + "'");
+                RunSql("update blog_Member set mem_PostLogs=" + dr4[i]["log_Count"].ToString() + " where mem_Name=?", dr4[i]["log_Author"].ToString());
             }
 
             DataView dr2 = GetDv("SELECT comm_Author,count(*) as comm_Count FROM blog_Comment group by comm_Author");
             RunSql("update blog_Member set mem_PostComms=0");
             for (int i = 0; i < dr2.Count; i++)
             {
-                RunSql("update blog_Member set mem_PostComms=" + dr2[i]["comm_Count"].ToString() + " where mem_Name='" + dr2[i]["comm_Author"].ToString() + "'");
+                RunSql("update blog_Member set mem_PostComms=" + dr2[i]["comm_Count"].ToString() + " where mem_Name=?", dr2[i]["comm_Author"].ToString());
             }
         }
         /// <summary>

@@ -22,7 +22,7 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public DataView Status_List(string stat_id)
         {
-            return GetDv("SELECT * FROM blog_status where stat_id=" + stat_id + "");
+            return GetDv("SELECT * FROM blog_status where stat_id=?", stat_id);
         }
         /// <summary>
         /// 查询指定等级信息
@@ -31,7 +31,7 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public DataView Status_SELECT(string mem_name)
         {
-            return GetDv("SELECT stat_Code,stat_attSize,stat_attType FROM V_blog_Member where mem_Name='" + mem_name + "'");
+            return GetDv("SELECT stat_Code,stat_attSize,stat_attType FROM V_blog_Member where mem_Name=?", mem_name);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public string Status_Code(string stat_name)
         {
-            return RunSqlReturn("SELECT stat_Code FROM blog_status where stat_name='" + stat_name + "'");
+            return RunSqlReturn("SELECT stat_Code FROM blog_status where stat_name=?", stat_name);
         }
         /// <summary>
         /// 添加新状态
@@ -50,7 +50,7 @@ namespace ALLATRO.DB
         /// <param name="stat_title"></param>
         public void Status_INSERT(string stat_name, string stat_title)
         {
-            RunSql("INSERT INTO blog_status (stat_name,stat_title) VALUES ('" + stat_name + "','" + stat_title + "')");
+            RunSql("INSERT INTO blog_status (stat_name,stat_title) VALUES (?,?)", stat_name, stat_title);
         }
         /// <summary>
         /// 删除指定状态
@@ -58,7 +58,7 @@ namespace ALLATRO.DB
         /// <param name="stat_id"></param>
         public void Status_DELETE(string stat_id)
         {
-            RunSql("DELETE FROM blog_status where stat_id=" + stat_id + "");
+            RunSql("DELETE FROM blog_status where stat_id=?", stat_id);
         }
         /// <summary>
         /// 修改指定状态
@@ -68,7 +68,7 @@ namespace ALLATRO.DB
         /// <param name="stat_title"></param>
         public void Status_UPDATE(string stat_id, string stat_name, string stat_title)
         {
-            RunSql("UPDATE blog_status SET stat_name = '" + stat_name + "', stat_title = '" + stat_title + "' where stat_id=" + stat_id + "");
+            RunSql("UPDATE blog_status SET stat_name = ?, stat_title = ? where stat_id=?", stat_name, stat_title, stat_id);
         }
         /// <summary>
         /// 修改指定状态
@@ -80,7 +80,7 @@ namespace ALLATRO.DB
         /// <param name="stat_attType"></param>
         public void Status_UPDATE(string stat_id, string stat_title, string stat_Code, string stat_attSize, string stat_attType)
         {
-            RunSql("UPDATE blog_status SET stat_title = '" + stat_title + "',stat_Code = '" + stat_Code + "',stat_attSize = '" + stat_attSize + "',stat_attType = '" + stat_attType + "'  where stat_id=" + stat_id + "");
+            RunSql("UPDATE blog_status SET stat_title = ?,stat_Code = ?,stat_attSize = ?,stat_attType = ?  where stat_id=?", stat_title, stat_Code, stat_attSize, stat_attType, stat_id);
         }
     }
 }

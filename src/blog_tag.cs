@@ -22,7 +22,7 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public string Tag_List(string tag_name)
         {
-            return RunSqlReturn("SELECT * FROM blog_tag where tag_name='" + tag_name + "'");
+            return RunSqlReturn("SELECT * FROM blog_tag where tag_name=?", tag_name);
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace ALLATRO.DB
         /// <param name="TagName"></param>
         public void Tag_INSERT(string TagName)
         {
-            RunSql("INSERT INTO blog_tag (tag_name) VALUES ('" + TagName + "')");
+            RunSql("INSERT INTO blog_tag (tag_name) VALUES (?)", TagName);
         }
         /// <summary>
         /// 删除指定标签
@@ -39,7 +39,7 @@ namespace ALLATRO.DB
         /// <param name="TagID"></param>
         public void Tag_DELETE(string TagID)
         {
-            RunSql("DELETE FROM blog_tag where tag_id=" + TagID + "");
+            RunSql("DELETE FROM blog_tag where tag_id=?", TagID);
         }
         /// <summary>
         /// 修改指定标签
@@ -49,11 +49,11 @@ namespace ALLATRO.DB
         /// <param name="Tag_Count"></param>
         public void Tag_UPDATE(string TagID, string TagName, string Tag_Count)
         {
-            RunSql("UPDATE blog_tag SET tag_name = '" + TagName + "', tag_count = " + Tag_Count + " where tag_id=" + TagID + "");
+            RunSql("UPDATE blog_tag SET tag_name = ?, tag_count = ? where tag_id=?", TagName, Tag_Count, TagID);
         }
         public void Tag_UPDATE(string TagName)
         {
-            RunSql("UPDATE blog_tag SET tag_count = tag_count+1 where tag_name = '" + TagName + "'");
+            RunSql("UPDATE blog_tag SET tag_count = tag_count+1 where tag_name = ?", TagName);
         }
         /// <summary>
         /// 标签输出还原
@@ -69,14 +69,14 @@ namespace ALLATRO.DB
             {
                 if (type == "0")
                 {
-                    str = str.Replace("{" + dv[i]["tag_id"].ToString() + "}", "<a href=\"default.aspx?tag=" + dv[i]["tag_id"].ToString() + "\">" + dv[i]["tag_name"].ToString() + "</a>  ");
+                    str = str.Replace("{" + dv[i]["tag_id"].ToString() + "}", "<a href=\"default.aspx?tag=" + dv[i]["tag_id"].ToString() + "\">" + System.Web.HttpUtility.HtmlEncode(dv[i]["tag_name"].ToString()) + "</a>  ");
                 }
                 else
                 {
                     str = str.Replace("{" + dv[i]["tag_id"].ToString() + "}", dv[i]["tag_name"].ToString() + ",");
                 }
             }
-            str = str.Substring(0, str.Length - 1);
+            str = str.Substring(0, System.Math.Max(0, str.Length - 1));
             return str;
         }
     }

@@ -118,6 +118,7 @@ namespace ALLATRO.DB
                 C_Month = DateTime.Now.Month.ToString();
             }
 
+            string Click_Day = C_Day;//选中日期
             if (C_Day == null)
             {
                 C_Day = Math.Min(DateTime.Now.Day, DateTime.DaysInMonth(int.Parse(C_Year), int.Parse(C_Month))).ToString();
@@ -198,7 +199,7 @@ namespace ALLATRO.DB
                     Csetcol = "class=\"today\"";
                 else if (Convert.ToDateTime(tbstr).Month.ToString() != C_Month)//其他月份
                     Csetcol = "class=\"otherday\"";
-                else if (tbstr == DateTime.Now.ToShortDateString())//选中当天
+                else if (Click_Day != null && tbstr == Convert.ToDateTime(C_Year + "-" + C_Month + "-" + Click_Day).ToShortDateString())//选中当天
                     Csetcol = "class=\"click\"";
                 else if ((C_Year == DateTime.Now.Year.ToString()) && (C_Month == DateTime.Now.Month.ToString()) && (Convert.ToDateTime(tbstr).Day.ToString() == DateTime.Now.Day.ToString()))//选中当天
                     Csetcol = "class=\"DayD\"";

@@ -112,11 +112,14 @@ namespace ALLATRO.Tests
                 Assert.Equal("pinged", all[3]["comm_Content"]);
                 Assert.Equal("http://ping.example/ Site", all[3]["comm_DisSM"] + " " + all[3]["comm_DisUBB"]);
                 Assert.Equal(3, comments.blog_Comment_list("1").Count);
+                Assert.Equal(0, comments.blog_Comment_list("abc").Count);
+                Assert.Equal(3, comments.blog_Comment_list("", "comm_ID desc", "", "1").Count);
                 DataView page2 = comments.blog_Comment_list("", "comm_ID desc", "1", "2");
                 Assert.Equal("World", page2[0]["comm_Content"]);
                 Assert.Equal("Open post", page2[0]["blog_Title"]);
                 Assert.Equal("3", comments.Comment_Count("1"));
                 Assert.Equal("2", comments.Comment_Count("1", "1"));
+                Assert.Equal("0", comments.Comment_Count("abc", "1"));
                 Assert.Equal(2L, new blog_Content().Content_Info("1")[0]["log_CommNums"]);
                 Assert.Equal(3L, new Users().blog_Mem("bob")[0]["mem_PostComms"]);
 
@@ -124,10 +127,18 @@ namespace ALLATRO.Tests
                 Assert.Equal(2, latest.Count);
                 Assert.Equal("World", latest[0]["comm_Content"]);
 
-                comments.comm_UPDATE("1", "Changed");
+                comments.comm_UPDATE("1", "Bob's edit");
                 comments.comm_DELETE("2");
-                Assert.Equal("Changed", new blog_module().Comment_New()[0]["comm_Content"]);
+                comments.comm_DELETE("abc");
+                Assert.Equal("Bob's edit", new blog_module().Comment_New()[0]["comm_Content"]);
                 Assert.Equal(2, comments.blog_Comment_list("1").Count);
+
+                new Users().Add_blog_Member("o'brien", "pw", "0", "", "", "");
+                Site.Page("article.aspx", "id=1");
+                Site.Cookie("username", "o%27brien");
+                Given.Comment("1", "It's mine");
+                Assert.Equal("It's mine", comments.blog_Comment_list("1")[2]["comm_Content"]);
+                Assert.Equal(1L, new Users().blog_Mem("o'brien")[0]["mem_PostComms"]);
             });
         }
 
@@ -161,14 +172,16 @@ namespace ALLATRO.Tests
             {
                 blog_tag tags = new blog_tag();
                 tags.Tag_INSERT("x");
-                tags.Tag_INSERT("y");
-                Assert.Equal("2", tags.Tag_List("y"));
+                tags.Tag_INSERT("rock'n'roll");
+                Assert.Equal("2", tags.Tag_List("rock'n'roll"));
                 Assert.Equal("", tags.Tag_List("none"));
-                tags.Tag_UPDATE("y");
+                tags.Tag_UPDATE("rock'n'roll");
                 Assert.Equal(2L, tags.Tag_List()[0]["tag_count"]);
-                tags.Tag_UPDATE("1", "z", "5");
-                Assert.Equal("<a href=\"default.aspx?tag=1\">z</a>  <a href=\"default.aspx?tag=2\">y</a> ", tags.TagStr("{1}{2}", "0"));
-                Assert.Equal("z,y", tags.TagStr("{1}{2}", "1"));
+                tags.Tag_UPDATE("1", "<i>z's</i>", "5");
+                Assert.Equal("<a href=\"default.aspx?tag=1\">&lt;i&gt;z&#39;s&lt;/i&gt;</a>  <a href=\"default.aspx?tag=2\">rock&#39;n&#39;roll</a> ", tags.TagStr("{1}{2}", "0"));
+                Assert.Equal("<i>z's</i>,rock'n'roll", tags.TagStr("{1}{2}", "1"));
+                Assert.Equal("", tags.TagStr("", "0"));
+                tags.Tag_DELETE("abc");
                 tags.Tag_DELETE("2");
                 Assert.Equal(1, tags.Tag_List().Count);
             });
@@ -217,11 +230,12 @@ namespace ALLATRO.Tests
             {
                 blog_Smilies smilies = new blog_Smilies();
                 smilies.Smilies_INSERT("smile.gif", ":)");
-                smilies.Smilies_INSERT("sad.gif", ":(");
-                smilies.Smilies_UPDATE("1", "grin.gif", ":D");
-                Assert.Equal("grin.gif", smilies.Smilies_List()[0]["sm_Image"]);
+                smilies.Smilies_INSERT("cry.gif", ":'(");
+                smilies.Smilies_UPDATE("1", "wink.gif", ";')");
+                Assert.Equal("wink.gif ;')", smilies.Smilies_List()[0]["sm_Image"] + " " + smilies.Smilies_List()[0]["sm_Text"]);
+                smilies.Smilies_DELETE("abc");
                 smilies.Smilies_DELETE("1");
-                Assert.Equal(":(", smilies.Smilies_List()[0]["sm_Text"]);
+                Assert.Equal(":'(", smilies.Smilies_List()[0]["sm_Text"]);
             });
         }
 

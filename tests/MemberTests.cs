@@ -110,16 +110,20 @@ namespace ALLATRO.Tests
             Site.Run(() =>
             {
                 blog_status status = new blog_status();
-                status.Status_INSERT("Writer", "作者");
+                status.Status_INSERT("Writer", "Writer's");
                 Assert.Equal(4, status.Status_List().Count);
                 Assert.Equal("Writer", status.Status_List("4")[0]["stat_name"]);
-                status.Status_UPDATE("4", "Author", "作者");
-                status.Status_UPDATE("4", "作者", "110000000000", "100", "jpg");
-                Assert.Equal("110000000000", status.Status_Code("Author"));
+                Assert.Equal(0, status.Status_List("abc").Count);
+                status.Status_UPDATE("4", "Author's", "作者");
+                status.Status_UPDATE("4", "Author's", "110000000000", "100", "jpg");
+                Assert.Equal("110000000000", status.Status_Code("Author's"));
                 Assert.Equal("jpg", status.Status_List("4")[0]["stat_attType"]);
+                status.Status_DELETE("abc");
                 status.Status_DELETE("4");
                 Assert.Equal(3, status.Status_List().Count);
-                Assert.Equal("", status.Status_Code("Author"));
+                Assert.Equal("", status.Status_Code("Author's"));
+                new Users().Add_blog_Member("o'brien", "pw", "0", "", "", "");
+                Assert.Equal("000000000000", status.Status_SELECT("o'brien")[0]["stat_Code"]);
             });
         }
     }

@@ -30,9 +30,9 @@ namespace ALLATRO.Tests
                 Given.Category("Notes", "1", "0", "", "0", "0");
                 Given.Post("1", "First", "2026-11-05 10:00:00", "0", "1", "a");
                 Given.Post("1", "Draft", "2026-11-06 10:00:00", "1", "1", "a");
-                Given.Comment("1", "Hello");
+                new blog_Comment().postcomm("1", "Hello", "o'brien", "0", "0", "0", "0", "127.0.0.1", "0");
                 settings.RunSql("INSERT INTO blog_Member (mem_Name) VALUES ('alice')");
-                settings.RunSql("INSERT INTO blog_Member (mem_Name) VALUES ('bob')");
+                settings.RunSql("INSERT INTO blog_Member (mem_Name) VALUES ('o''brien')");
                 settings.RunSql("UPDATE blog_Info SET blog_LogNums=9, blog_CommNums=9, blog_MemNums=9");
                 settings.RunSql("UPDATE blog_Category SET cate_count=9");
                 settings.blog_Info_ReTatol();
@@ -40,7 +40,7 @@ namespace ALLATRO.Tests
                 Assert.Equal("1 1 2", info[0]["blog_LogNums"] + " " + info[0]["blog_CommNums"] + " " + info[0]["blog_MemNums"]);
                 Assert.Equal(1L, new blog_Category().Category_Con()[0]["cate_count"]);
                 Assert.Equal(1L, new Users().blog_Mem("alice")[0]["mem_PostLogs"]);
-                Assert.Equal(1L, new Users().blog_Mem("bob")[0]["mem_PostComms"]);
+                Assert.Equal(1L, new Users().blog_Mem("o'brien")[0]["mem_PostComms"]);
             });
         }
 
