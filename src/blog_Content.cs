@@ -23,47 +23,47 @@ namespace ALLATRO.DB
         public DataView GetContentList(string SearchCondition, string OrderList, string PageSize, string PageIndex,string ViewType)
         {
 
-            string sqlteam1 ;
+            string strWhere ;
 
-             string sqlteam2 ;
+             string strAnd ;
 
-            string cateAll;
+            string columnList;
 
              if (PageSize == "") PageSize = "10";
 
              int pageSize = Convert.ToInt32(PageSize);
 
-             int ids = (Convert.ToInt32(PageIndex) - 1) * pageSize;
+             int startPos = (Convert.ToInt32(PageIndex) - 1) * pageSize;
 
 
-            if (ViewType == "1") cateAll = "log_ID,log_CateID,log_Author,log_Title,log_PostTime,log_IsShow,log_CommNums,log_QuoteNums,log_ViewNums,log_IsTop,cate_Secret,cate_icon,cate_Intro,cate_Name";
-            else cateAll = "log_ID,log_CateID,log_Author,log_Title,log_PostTime,log_IsShow,log_CommNums,log_QuoteNums,log_ViewNums,log_IsTop,log_Intro,log_Content,log_edittype,log_DisComment,log_ubbFlags,log_tag,cate_Secret,cate_icon,cate_Intro,cate_Name";
+            if (ViewType == "1") columnList = "log_ID,log_CateID,log_Author,log_Title,log_PostTime,log_IsShow,log_CommNums,log_QuoteNums,log_ViewNums,log_IsTop,cate_Secret,cate_icon,cate_Intro,cate_Name";
+            else columnList = "log_ID,log_CateID,log_Author,log_Title,log_PostTime,log_IsShow,log_CommNums,log_QuoteNums,log_ViewNums,log_IsTop,log_Intro,log_Content,log_edittype,log_DisComment,log_ubbFlags,log_tag,cate_Secret,cate_icon,cate_Intro,cate_Name";
 
             if (SearchCondition != "")
              {
-                  sqlteam1 = "WHERE " + SearchCondition;
-                  sqlteam2 = "AND " + SearchCondition;
+                  strWhere = "WHERE " + SearchCondition;
+                  strAnd = "AND " + SearchCondition;
               }
             else
              {
-                  sqlteam1 = "";
-                  sqlteam2 = "";
+                  strWhere = "";
+                  strAnd = "";
              }
 
              if (OrderList != "")
              {
-                  sqlteam1 = sqlteam1 + " ORDER BY " + OrderList + " ";
-                 sqlteam2 = sqlteam2 + " ORDER BY " + OrderList + " ";
+                  strWhere = strWhere + " ORDER BY " + OrderList + " ";
+                 strAnd = strAnd + " ORDER BY " + OrderList + " ";
               }
 
              if (Convert.ToInt32(PageIndex) > 1)
              {
-                return GetDv("SELECT TOP " + pageSize + " " + cateAll + " FROM V_blog_Content" +
-                   "\t WHERE (log_ID < (SELECT Min(log_ID) FROM (SELECT TOP " + ids + " log_ID FROM V_blog_Content  " + sqlteam1 + ") AS T)) " + sqlteam2 + "");
+                return GetDv("SELECT TOP " + pageSize + " " + columnList + " FROM V_blog_Content" +
+                   "\t WHERE (log_ID < (SELECT Min(log_ID) FROM (SELECT TOP " + startPos + " log_ID FROM V_blog_Content  " + strWhere + ") AS T)) " + strAnd + "");
              }
             else
              {
-               return GetDv("SELECT TOP " + pageSize + " " + cateAll + " FROM V_blog_Content " + sqlteam1 + "");
+               return GetDv("SELECT TOP " + pageSize + " " + columnList + " FROM V_blog_Content " + strWhere + "");
              }
          }
 
@@ -131,21 +131,21 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public void logcomm(string log_CateID, string log_Title, string log_Intro, string log_Author, string log_From, string log_FromUrl, string log_Quote, string log_Content, string StrPubTime, string log_comorder, string log_DisComment, string log_IsTop, string log_edittype, string log_IsShow, string log_weather, string log_level, string log_ubbFlags, string log_IsDraft, string log_tag)
         {
-            string[] a = log_tag.Split(new Char[] { ',' });
+            string[] tags = log_tag.Split(new Char[] { ',' });
 
             log_tag = "";
-            for (int i = 0; i < a.Length; i++)
+            for (int i = 0; i < tags.Length; i++)
             {
 
-                if (Blog_tag.Tag_List(a[i].ToString()) != "")
+                if (Blog_tag.Tag_List(tags[i]) != "")
                 {
-                    Blog_tag.Tag_UPDATE(a[i].ToString());
+                    Blog_tag.Tag_UPDATE(tags[i]);
                 }
                 else
                 {
-                    Blog_tag.Tag_INSERT(a[i].ToString());
+                    Blog_tag.Tag_INSERT(tags[i]);
                 }
-                log_tag = log_tag + "{" + Blog_tag.Tag_List(a[i].ToString()) + "}";
+                log_tag = log_tag + "{" + Blog_tag.Tag_List(tags[i]) + "}";
             }
 
 
@@ -171,21 +171,21 @@ namespace ALLATRO.DB
         public void logcommUP(string log_ID, string log_CateID, string log_Title, string log_Intro, string log_Author, string log_From, string log_FromUrl, string log_Quote, string log_Content, string PubTime, string log_comorder, string log_DisComment, string log_IsTop, string log_edittype, string log_IsShow, string log_weather, string log_level, string log_ubbFlags, string log_IsDraft, string log_tag)
         {
 
-            string[] a = log_tag.Split(new Char[] { ',' });
+            string[] tags = log_tag.Split(new Char[] { ',' });
 
             log_tag = "";
-            for (int i = 0; i < a.Length; i++)
+            for (int i = 0; i < tags.Length; i++)
             {
 
-                if (Blog_tag.Tag_List(a[i].ToString()) != "")
+                if (Blog_tag.Tag_List(tags[i]) != "")
                 {
-                    Blog_tag.Tag_UPDATE(a[i].ToString());
+                    Blog_tag.Tag_UPDATE(tags[i]);
                 }
                 else
                 {
-                    Blog_tag.Tag_INSERT(a[i].ToString());
+                    Blog_tag.Tag_INSERT(tags[i]);
                 }
-                log_tag = log_tag + "{" + Blog_tag.Tag_List(a[i].ToString()) + "}";
+                log_tag = log_tag + "{" + Blog_tag.Tag_List(tags[i]) + "}";
             }
 
 
