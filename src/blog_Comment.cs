@@ -41,34 +41,34 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public DataView blog_Comment_list(string SearchCondition, string OrderList, string PageSize, string PageIndex)
         {
-            string strwhere, strwhere1;
+            string strWhere, strAnd;
             if (PageSize == "") PageSize = "10";
             int nPageBegin = (Convert.ToInt32(PageIndex) - 1) * Convert.ToInt32(PageSize);
             string strField;
             strField = "comm_ID,comm_Content,comm_Author,comm_PostTime,comm_DisSM,comm_DisUBB,comm_DisIMG,comm_AutoURL,comm_PostIP,comm_AutoKEY,blog_ID,blog_Title";
             if (SearchCondition != "")
             {
-                strwhere = "WHERE " + SearchCondition + "";
-                strwhere1 = "AND " + SearchCondition + "";
+                strWhere = "WHERE " + SearchCondition + "";
+                strAnd = "AND " + SearchCondition + "";
             }
             else
             {
-                strwhere = "";
-                strwhere1 = "";
+                strWhere = "";
+                strAnd = "";
             }
             if (OrderList != "")
             {
-                strwhere = strwhere + " ORDER BY " + OrderList + " "; ;
-                strwhere1 = strwhere1 + " ORDER BY " + OrderList + " "; ;
+                strWhere = strWhere + " ORDER BY " + OrderList + " ";
+                strAnd = strAnd + " ORDER BY " + OrderList + " ";
             }
             if (Convert.ToInt32(PageIndex) > 1)
             {
                 return GetDv("SELECT TOP " + PageSize + " " + strField + " FROM V_blog_Comment " +
-                "	WHERE (comm_ID < (SELECT Min(comm_ID) FROM (SELECT TOP " + nPageBegin + " comm_ID FROM V_blog_Comment  " + strwhere + ") AS T)) " + strwhere1 + "");
+                "	WHERE (comm_ID < (SELECT Min(comm_ID) FROM (SELECT TOP " + nPageBegin + " comm_ID FROM V_blog_Comment  " + strWhere + ") AS T)) " + strAnd + "");
             }
             else
             {
-                return GetDv("SELECT TOP " + PageSize + " " + strField + " FROM V_blog_Comment " + strwhere + "");
+                return GetDv("SELECT TOP " + PageSize + " " + strField + " FROM V_blog_Comment " + strWhere + "");
             }
         }
         /// <summary>
