@@ -154,16 +154,16 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public DataView blog_Info()
         {
-            string sqlsrt = "select top 1 blog_Name,blog_URL,blog_PerPage,blog_LogNums,blog_CommNums,blog_MemNums,";
-            sqlsrt += "blog_VisitNums,blog_BookPage,blog_MessageNums,blog_commPage,blog_affiche,";
-            sqlsrt += "blog_about,blog_colPage,blog_colNums,blog_tbNums,blog_showtotal,";
-            sqlsrt += "blog_FilterName,blog_FilterIP,blog_commTimerout,blog_commUBB,blog_commImg,";
-            sqlsrt += "blog_postFile,blog_postCalendar,blog_DefaultSkin,blog_SkinName,blog_SplitType,";
-            sqlsrt += "blog_introChar,blog_introLine,blog_validate,blog_Title,blog_ImgLink,";
-            sqlsrt += "blog_commLength,blog_downLocal,blog_DisMod,blog_Disregister,blog_master,blog_email,blog_CountNum,";
-            sqlsrt += "blog_wapNum,blog_wapImg,blog_wapHTML,blog_wapLogin,blog_wapComment,blog_wap,blog_wapURL,blog_tbKey";
-            sqlsrt += " from blog_Info";
-            return GetDv(sqlsrt);
+            string sqlstr = "select top 1 blog_Name,blog_URL,blog_PerPage,blog_LogNums,blog_CommNums,blog_MemNums,";
+            sqlstr += "blog_VisitNums,blog_BookPage,blog_MessageNums,blog_commPage,blog_affiche,";
+            sqlstr += "blog_about,blog_colPage,blog_colNums,blog_tbNums,blog_showtotal,";
+            sqlstr += "blog_FilterName,blog_FilterIP,blog_commTimerout,blog_commUBB,blog_commImg,";
+            sqlstr += "blog_postFile,blog_postCalendar,blog_DefaultSkin,blog_SkinName,blog_SplitType,";
+            sqlstr += "blog_introChar,blog_introLine,blog_validate,blog_Title,blog_ImgLink,";
+            sqlstr += "blog_commLength,blog_downLocal,blog_DisMod,blog_Disregister,blog_master,blog_email,blog_CountNum,";
+            sqlstr += "blog_wapNum,blog_wapImg,blog_wapHTML,blog_wapLogin,blog_wapComment,blog_wap,blog_wapURL,blog_tbKey";
+            sqlstr += " from blog_Info";
+            return GetDv(sqlstr);
         }
         /// <summary>
         /// 博客设置修改
@@ -229,11 +229,11 @@ namespace ALLATRO.DB
             str = RunSqlReturn("select count(*) from blog_Member");
             RunSql("update blog_Info set blog_MemNums='" + str + "'");
             //分类日记数统计
-            DataView dr1 = GetDv("SELECT log_CateID,count(*) as log_Count FROM blog_Content where log_IsDraft=0 group by log_CateID");
+            DataView cateCounts = GetDv("SELECT log_CateID,count(*) as log_Count FROM blog_Content where log_IsDraft=0 group by log_CateID");
             RunSql("update blog_Category set cate_count=0");
-            for (int i = 0; i < dr1.Count; i++)
+            for (int i = 0; i < cateCounts.Count; i++)
             {
-                RunSql("update blog_Category set cate_count='" + dr1[i]["log_Count"].ToString() + "' WHERE cate_ID = " + dr1[i]["log_CateID"].ToString() + "");
+                RunSql("update blog_Category set cate_count='" + cateCounts[i]["log_Count"].ToString() + "' WHERE cate_ID = " + cateCounts[i]["log_CateID"].ToString() + "");
             }
 
             str = RunSqlReturn("SELECT Count(log_CateID) FROM blog_Content where log_IsDraft=0");
@@ -243,18 +243,18 @@ namespace ALLATRO.DB
             RunSql("update blog_Info set blog_CommNums='" + str + "'");
 
             //会员日记数统计
-            DataView dr4 = GetDv("SELECT log_Author,count(*) as log_Count FROM blog_Content where log_IsDraft=0 group by log_Author");
+            DataView authorCounts = GetDv("SELECT log_Author,count(*) as log_Count FROM blog_Content where log_IsDraft=0 group by log_Author");
             RunSql("update blog_Member set mem_PostLogs=0");
-            for (int i = 0; i < dr4.Count; i++)
+            for (int i = 0; i < authorCounts.Count; i++)
             {
-                RunSql("update blog_Member set mem_PostLogs=" + dr4[i]["log_Count"].ToString() + " where mem_Name=?", dr4[i]["log_Author"].ToString());
+                RunSql("update blog_Member set mem_PostLogs=" + authorCounts[i]["log_Count"].ToString() + " where mem_Name=?", authorCounts[i]["log_Author"].ToString());
             }
 
-            DataView dr2 = GetDv("SELECT comm_Author,count(*) as comm_Count FROM blog_Comment group by comm_Author");
+            DataView commenterCounts = GetDv("SELECT comm_Author,count(*) as comm_Count FROM blog_Comment group by comm_Author");
             RunSql("update blog_Member set mem_PostComms=0");
-            for (int i = 0; i < dr2.Count; i++)
+            for (int i = 0; i < commenterCounts.Count; i++)
             {
-                RunSql("update blog_Member set mem_PostComms=" + dr2[i]["comm_Count"].ToString() + " where mem_Name=?", dr2[i]["comm_Author"].ToString());
+                RunSql("update blog_Member set mem_PostComms=" + commenterCounts[i]["comm_Count"].ToString() + " where mem_Name=?", commenterCounts[i]["comm_Author"].ToString());
             }
         }
         /// <summary>
@@ -332,9 +332,9 @@ namespace ALLATRO.DB
         /// <returns></returns>
         public DataView Comment_New()
         {
-            string sqlsrt = "SELECT top 10 comm_ID,blog_ID,comm_Author,comm_Content,comm_PostTime";
-            sqlsrt += " FROM blog_Comment as C,blog_Content as T,blog_Category as A where C.blog_ID=T.log_ID and T.log_IsShow=1 and T.log_CateID=A.cate_ID and A.cate_Secret=0 order by C.comm_PostTime Desc";
-            return GetDv(sqlsrt);
+            string sqlstr = "SELECT top 10 comm_ID,blog_ID,comm_Author,comm_Content,comm_PostTime";
+            sqlstr += " FROM blog_Comment as C,blog_Content as T,blog_Category as A where C.blog_ID=T.log_ID and T.log_IsShow=1 and T.log_CateID=A.cate_ID and A.cate_Secret=0 order by C.comm_PostTime Desc";
+            return GetDv(sqlstr);
         }
         /// <summary>
         /// 链接查询
