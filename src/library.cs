@@ -130,99 +130,99 @@ namespace ALLATRO.DB
             string Before_Year = Convert.ToDateTime("" + C_Year + "-" + C_Month + "-" + C_Day + "").AddMonths(-1).Year.ToString();//上一个月份年
             string Before_Month = Convert.ToDateTime("" + C_Year + "-" + C_Month + "-" + C_Day + "").AddMonths(-1).Month.ToString();//上一个月份月
 
-            string Last_Year = Convert.ToDateTime("" + C_Year + "-" + C_Month + "-" + C_Day + "").AddMonths(1).Year.ToString();//下一个月份年
-            string Last_Month = Convert.ToDateTime("" + C_Year + "-" + C_Month + "-" + C_Day + "").AddMonths(1).Month.ToString();//下一个月份月
+            string Next_Year = Convert.ToDateTime("" + C_Year + "-" + C_Month + "-" + C_Day + "").AddMonths(1).Year.ToString();//下一个月份年
+            string Next_Month = Convert.ToDateTime("" + C_Year + "-" + C_Month + "-" + C_Day + "").AddMonths(1).Month.ToString();//下一个月份月
 
 
-            C_html = "<div id=\"Calendar_Body\"><div id=\"Calendar_Top\"><div id=\"LeftB\" onclick=\"location.href='default.aspx?C_Year=" + Before_Year + "&C_Month=" + Before_Month + "'\"></div><div id=\"RightB\" onclick=\"location.href='default.aspx?C_Year=" + Last_Year + "&C_Month=" + Last_Month + "'\"></div>" + C_Year + "年" + C_Month + "月</div>";
+            C_html = "<div id=\"Calendar_Body\"><div id=\"Calendar_Top\"><div id=\"LeftB\" onclick=\"location.href='default.aspx?C_Year=" + Before_Year + "&C_Month=" + Before_Month + "'\"></div><div id=\"RightB\" onclick=\"location.href='default.aspx?C_Year=" + Next_Year + "&C_Month=" + Next_Month + "'\"></div>" + C_Year + "年" + C_Month + "月</div>";
             C_html += "<div id=\"Calendar_week\"><ul class=\"Week_UL\"><li><font color=\"#FF0000\">日</font></li><li>一</li><li>二</li><li>三</li><li>四</li><li>五</li><li>六</li></ul></div>";
 
-            // DayOfWeek counts Sunday as 0, so tb is the number of leading cells from the previous
-            // month. If the 1st is a Wednesday, tb is 3 and the grid starts three days earlier.
-            int tb = Convert.ToInt32(Convert.ToDateTime(C_Year + "-" + C_Month + "-1").DayOfWeek);//查询开始日期与星期几对应
+            // DayOfWeek counts Sunday as 0, so Lead_Days is the number of leading cells from the previous
+            // month. If the 1st is a Wednesday, Lead_Days is 3 and the grid starts three days earlier.
+            int Lead_Days = Convert.ToInt32(Convert.ToDateTime(C_Year + "-" + C_Month + "-1").DayOfWeek);//查询开始日期与星期几对应
 
             //查询起始日期
-            string tbstr = Convert.ToDateTime(C_Year + " - " + C_Month + " - 1").AddDays(-tb).ToShortDateString();
-            string tbte = "";
+            string Cell_Date = Convert.ToDateTime(C_Year + " - " + C_Month + " - 1").AddDays(-Lead_Days).ToShortDateString();
+            string End_Date = "";
             // Five rows hold 35 cells. When the month's days plus the leading offset exceed that,
             // a sixth row is used and the grid has 42 cells.
-            if (DateTime.DaysInMonth(int.Parse(C_Year), int.Parse(C_Month)) + tb > 35)
+            if (DateTime.DaysInMonth(int.Parse(C_Year), int.Parse(C_Month)) + Lead_Days > 35)
             {
                 //查询终止日期
-                tbte = Convert.ToDateTime(tbstr).AddDays(42).ToShortDateString();
+                End_Date = Convert.ToDateTime(Cell_Date).AddDays(42).ToShortDateString();
             }
             else
             {
                 //查询终止日期
-                tbte = Convert.ToDateTime(tbstr).AddDays(35).ToShortDateString();
+                End_Date = Convert.ToDateTime(Cell_Date).AddDays(35).ToShortDateString();
             }
 
 
             //日记数量查询
-            string trun = "";
-            int commen = 0;//当天日志数量
-            int dayr = 0;//当天
-            string Csetcol = "";//设置颜色
+            string Day_Titles = "";
+            int Day_Posts = 0;//当天日志数量
+            int Week_Col = 0;//当天
+            string Day_Class = "";//设置颜色
 
             //查询日志列表
-            DataView dv = Blog_module.Content_Side_Calendar(tbstr, tbte);
+            DataView dv = Blog_module.Content_Side_Calendar(Cell_Date, End_Date);
 
             C_html += "<div class=\"Calendar_Day\"><ul class=\"Day_UL\">";
-            // tbstr stays a short date string so it can be compared as text with ToShortDateString
-            // output. The loop stops before tbte.
-            while (Convert.ToDateTime(tbstr) < Convert.ToDateTime(tbte))
+            // Cell_Date stays a short date string so it can be compared as text with ToShortDateString
+            // output. The loop stops before End_Date.
+            while (Convert.ToDateTime(Cell_Date) < Convert.ToDateTime(End_Date))
             {
                 // After seven cells the current row is closed and a new row is opened.
-                if (dayr > 6)
+                if (Week_Col > 6)
                 {
                     C_html += "</ul></div><div class=\"Calendar_Day\"><ul class=\"Day_UL\">";
-                    dayr = 0;
+                    Week_Col = 0;
                 }
                 // Every fetched post is scanned for every cell, so the cost is cells times posts.
                 for (int i = 0; i < dv.Count; i++)
                 {
-                    /*tbstr的格式 xxxx-xx-xx 但是log_PostTime的格式xxxx-x-xx 所以使用ToShortDateString()以统一格式 */
-                    if (Convert.ToDateTime(dv[i]["log_PostTime"]).ToShortDateString() == tbstr)
+                    /*Cell_Date的格式 xxxx-xx-xx 但是log_PostTime的格式xxxx-x-xx 所以使用ToShortDateString()以统一格式 */
+                    if (Convert.ToDateTime(dv[i]["log_PostTime"]).ToShortDateString() == Cell_Date)
                     {
-                        commen = commen + 1;
+                        Day_Posts = Day_Posts + 1;
                         // A hidden post adds a placeholder to the tooltip instead of its title.
                         if (dv[i]["log_IsShow"].ToString() == "1")
-                            trun = trun + "&#13 - " + HttpUtility.HtmlAttributeEncode(dv[i]["log_title"].ToString());
+                            Day_Titles = Day_Titles + "&#13 - " + HttpUtility.HtmlAttributeEncode(dv[i]["log_title"].ToString());
                         else
-                            trun += "&#13 - [隐藏日志]";
+                            Day_Titles += "&#13 - [隐藏日志]";
                     }
                 }
 
                 // The first matching branch decides the class, so the order of these tests
                 // matters.
-                if (DateTime.Now.ToShortDateString() == tbstr)//当天
-                    Csetcol = "class=\"today\"";
-                else if (Convert.ToDateTime(tbstr).Month.ToString() != C_Month)//其他月份
-                    Csetcol = "class=\"otherday\"";
-                else if (Click_Day != null && tbstr == Convert.ToDateTime(C_Year + "-" + C_Month + "-" + Click_Day).ToShortDateString())//选中当天
-                    Csetcol = "class=\"click\"";
-                else if ((C_Year == DateTime.Now.Year.ToString()) && (C_Month == DateTime.Now.Month.ToString()) && (Convert.ToDateTime(tbstr).Day.ToString() == DateTime.Now.Day.ToString()))//选中当天
-                    Csetcol = "class=\"DayD\"";
+                if (DateTime.Now.ToShortDateString() == Cell_Date)//当天
+                    Day_Class = "class=\"today\"";
+                else if (Convert.ToDateTime(Cell_Date).Month.ToString() != C_Month)//其他月份
+                    Day_Class = "class=\"otherday\"";
+                else if (Click_Day != null && Cell_Date == Convert.ToDateTime(C_Year + "-" + C_Month + "-" + Click_Day).ToShortDateString())//选中当天
+                    Day_Class = "class=\"click\"";
+                else if ((C_Year == DateTime.Now.Year.ToString()) && (C_Month == DateTime.Now.Month.ToString()) && (Convert.ToDateTime(Cell_Date).Day.ToString() == DateTime.Now.Day.ToString()))//选中当天
+                    Day_Class = "class=\"DayD\"";
                 else
-                    Csetcol = "class=\"haveD\"";//当月
+                    Day_Class = "class=\"haveD\"";//当月
 
                 // Only days that have posts get a link and a tooltip. The tooltip lists the
                 // titles, separated by &#13 line breaks.
-                if (trun != string.Empty)
+                if (Day_Titles != string.Empty)
                 {
-                    C_html += "<li class=\"DayA\"><a " + Csetcol + " href=\"default.aspx?C_Year=" + Convert.ToDateTime(tbstr).Year.ToString() + "&C_Month=" + Convert.ToDateTime(tbstr).Month.ToString() + "&C_Day=" + Convert.ToDateTime(tbstr).Day.ToString() + "\" title=\"当天共写了" + commen + "篇日志" + trun + "\">" + Convert.ToDateTime(tbstr).Day.ToString() + "</a></li>";
+                    C_html += "<li class=\"DayA\"><a " + Day_Class + " href=\"default.aspx?C_Year=" + Convert.ToDateTime(Cell_Date).Year.ToString() + "&C_Month=" + Convert.ToDateTime(Cell_Date).Month.ToString() + "&C_Day=" + Convert.ToDateTime(Cell_Date).Day.ToString() + "\" title=\"当天共写了" + Day_Posts + "篇日志" + Day_Titles + "\">" + Convert.ToDateTime(Cell_Date).Day.ToString() + "</a></li>";
                 }
                 else
                 {
-                    C_html += "<li class=\"DayA\"><a " + Csetcol + ">" + Convert.ToDateTime(tbstr).Day.ToString() + "</a></li>";
+                    C_html += "<li class=\"DayA\"><a " + Day_Class + ">" + Convert.ToDateTime(Cell_Date).Day.ToString() + "</a></li>";
                 }
 
                 // Moves to the next day and clears that day's per-day counters before the next
                 // cell.
-                tbstr = Convert.ToDateTime(tbstr).AddDays(1).ToShortDateString();
-                trun = "";
-                commen = 0;
-                dayr = dayr + 1;
+                Cell_Date = Convert.ToDateTime(Cell_Date).AddDays(1).ToShortDateString();
+                Day_Titles = "";
+                Day_Posts = 0;
+                Week_Col = Week_Col + 1;
             }
             C_html += "</ul></div></div>";
 
@@ -249,9 +249,9 @@ namespace ALLATRO.DB
 
             // Single quotes are doubled so the name stays inside the SQL literal. A null name
             // becomes an empty string.
-            string drft = Blog_Content.DataList_Count("log_IsDraft = 1 and log_Author='" + (UsersInfo.GetUserName ?? "").Replace("'", "''") + "'", "1");//草稿数量
+            string drafts = Blog_Content.DataList_Count("log_IsDraft = 1 and log_Author='" + (UsersInfo.GetUserName ?? "").Replace("'", "''") + "'", "1");//草稿数量
 
-            if (UsersInfo.GetUserName != null && drft != "0") user_html = user_html + "<a href=\"default.aspx?distype=draft\" class=\"sideA\" accesskey=\"D\"><strong>编辑草稿 [" + drft + "]</strong></a>";
+            if (UsersInfo.GetUserName != null && drafts != "0") user_html = user_html + "<a href=\"default.aspx?distype=draft\" class=\"sideA\" accesskey=\"D\"><strong>编辑草稿 [" + drafts + "]</strong></a>";
 
             if (UsersInfo.GetUserName != null)
                 user_html += "<a href=\"member.aspx?action=edit\" class=\"sideA\" accesskey=\"M\">修改个人资料</a><a href=\"login.aspx?action=logout\" class=\"sideA\" accesskey=\"Q\">退出系统</a>";
@@ -379,23 +379,23 @@ namespace ALLATRO.DB
         /// </summary>
         public string Bloglinks()
         {
-            DataView commLinks = Blog_module.log_BlogLinks();
+            DataView links = Blog_module.log_BlogLinks();
             string strLinks = "";
-            for (int i = 0; i < commLinks.Count; i++)
+            for (int i = 0; i < links.Count; i++)
             {
-                if (commLinks[i][2].ToString() == "")
+                if (links[i][2].ToString() == "")
                 {
                     strLinks = strLinks + "<a class=\"sideA\" href=\"" +
-                        HttpUtility.HtmlAttributeEncode(commLinks[i][1].ToString()) + "\" target=\"_blank\" title=\"" +
-                        HttpUtility.HtmlAttributeEncode(commLinks[i][0].ToString()) + "\">" + HttpUtility.HtmlEncode(commLinks[i][0].ToString()) + "</a>";
+                        HttpUtility.HtmlAttributeEncode(links[i][1].ToString()) + "\" target=\"_blank\" title=\"" +
+                        HttpUtility.HtmlAttributeEncode(links[i][0].ToString()) + "\">" + HttpUtility.HtmlEncode(links[i][0].ToString()) + "</a>";
 
                 }
                 else
                 {
                     strLinks = strLinks + "<a href=\"" +
-                        HttpUtility.HtmlAttributeEncode(commLinks[i][1].ToString()) + "\" target=\"_blank\" title=\"" +
-                        HttpUtility.HtmlAttributeEncode(commLinks[i][0].ToString()) + "\"><img src=\"" +
-                        HttpUtility.HtmlAttributeEncode(commLinks[i][2].ToString()) + "\" border=\"0\" alt=\"\"/></a> ";
+                        HttpUtility.HtmlAttributeEncode(links[i][1].ToString()) + "\" target=\"_blank\" title=\"" +
+                        HttpUtility.HtmlAttributeEncode(links[i][0].ToString()) + "\"><img src=\"" +
+                        HttpUtility.HtmlAttributeEncode(links[i][2].ToString()) + "\" border=\"0\" alt=\"\"/></a> ";
                 }
             }
 
