@@ -197,10 +197,10 @@ namespace ALLATRO.DB
 		/// <returns></returns>
 		public System.Data.DataView Member_SELECT(String SearchCondition, String OrderList, String PageSize, String PageIndex)
 		{
-			String strWhere,strAnd,columList;
+			String strWhere,strAnd,columnList;
 			if(PageSize == "") PageSize = "10";
 			int startPos = (Convert.ToInt32(PageIndex) - 1) * Convert.ToInt32(PageSize);	
-			columList = "*";
+			columnList = "*";
 			if(SearchCondition != "")
 			{
 				strWhere = "WHERE " + SearchCondition;
@@ -218,11 +218,11 @@ namespace ALLATRO.DB
 			}
 			if(Convert.ToInt32(PageIndex) > 1)
 			{
-				return GetDv("SELECT TOP " + PageSize + " " + columList + " FROM blog_Member	 WHERE (mem_ID < (SELECT Min(mem_ID) FROM (SELECT TOP " + startPos + " mem_ID FROM blog_Member  " + strWhere + ") AS T)) " + strAnd + "");
+				return GetDv("SELECT TOP " + PageSize + " " + columnList + " FROM blog_Member	 WHERE (mem_ID < (SELECT Min(mem_ID) FROM (SELECT TOP " + startPos + " mem_ID FROM blog_Member  " + strWhere + ") AS T)) " + strAnd + "");
 			}
 			else
 			{
-				return GetDv("SELECT TOP " + PageSize + " " + columList + " FROM blog_Member " + strWhere + "");
+				return GetDv("SELECT TOP " + PageSize + " " + columnList + " FROM blog_Member " + strWhere + "");
 			}
 		}
 		public System.Data.DataView Member_SELECT(string mem_Name)
